@@ -89,7 +89,7 @@ public class ScoreKeeper : MonoBehaviour
     {
         foreach (var sound in MusicSongs)
         {
-            sound.mute = isPausing;
+            sound.mute = isPausing || MusicOFF == 1;
         }
     }
 
