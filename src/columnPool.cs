@@ -135,7 +135,7 @@ public class columnPool : MonoBehaviour
         float PositionX;
         if (Column4 != null)
         {
-            PositionX = ColumnToSpawn.transform.position.x / 2 + Column4.transform.position.x;
+            PositionX = ColumnToSpawn.transform.position.x + (ColumnToSpawn.transform.position.x - Column4.transform.position.x) / 2;
         }
         else
         {

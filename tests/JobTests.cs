@@ -42,7 +42,9 @@ public class JobTests : GameTest
         Assert.Equal(4, Game.score);
         Assert.True(first.position.x > 30);
         Hold(NextGap, 6.7f);
-        Assert.Contains(Object.FindObjectsOfType<Fish>(), fish => fish.transform.position.x > 25);
+        // The fish placed with the moved column sits halfway between it and the column before.
+        Assert.Contains(Object.FindObjectsOfType<Fish>(), fish => fish.transform.position.x > 25
+            && Object.FindObjectsOfType<Column>().Any(c => System.Math.Abs(c.transform.position.x - 5 - fish.transform.position.x) < 0.1f));
     }
 
     [Fact]
