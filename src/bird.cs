@@ -42,8 +42,7 @@ public class bird : MonoBehaviour
         cam = FindObjectOfType<Camera>();
         handler = FindObjectOfType<columnPool>();
         // MaxHeight is the world Y of the top screen edge; flaps at or above it are ignored.
-        Vector3 maxheight = cam.ScreenToWorldPoint(new Vector2(0, Screen.height));
-        MaxHeight = maxheight.y;
+        MaxHeight = cam.ScreenToWorldPoint(new Vector2(0, Screen.height)).y;
         soundM = FindObjectOfType<SoundsManagment>();
     }
 

@@ -54,7 +54,7 @@ public class columnPool : MonoBehaviour
                     //Creates prefab(whole column) with random y value given a preset range directly below the first column
             float RandomHeight = Random.Range(columnMin, columnMax);
 
-            columns[i] = (GameObject)Instantiate(columnPrefab,
+            columns[i] = Instantiate(columnPrefab,
                        new Vector2(StartX,
                        RandomHeight),
                        Quaternion.identity);
