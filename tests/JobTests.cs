@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// One test for each job in shared/jobs.md.
+// One test for each job the game does.
 public class JobTests : GameTest
 {
     [Fact]
